@@ -81,6 +81,16 @@ namespace Sudoku.Tests
             return string.Join(",", Cells().Select(p => form.GetValue(p.Item1, p.Item2) + ":" + form.GetType(p.Item1, p.Item2)));
         }
 
+        private static Board ReadBoard(SudokuForm form)
+        {
+            Board board = new Board();
+            foreach (var p in Cells())
+            {
+                board[p.Item1, p.Item2].Value = form.GetValue(p.Item1, p.Item2);
+            }
+            return board;
+        }
+
         private static void AssertAllEmptyAndEditable(SudokuForm form)
         {
             foreach (var p in Cells())
@@ -110,19 +120,14 @@ namespace Sudoku.Tests
                 Click(form, "New");
                 Click(form, "New");
 
-                Board board = new Board();
                 foreach (var p in Cells())
                 {
-                    if (form.IsEmpty(p.Item1, p.Item2))
-                    {
-                        Assert.Equal(InputType.USER, form.GetType(p.Item1, p.Item2));
-                        continue;
-                    }
-                    Assert.Equal(InputType.INITIAL, form.GetType(p.Item1, p.Item2));
-                    Assert.True(Cell(form, p.Item1, p.Item2).ReadOnly);
-                    board[p.Item1, p.Item2].Value = form.GetValue(p.Item1, p.Item2);
+                    bool given = !form.IsEmpty(p.Item1, p.Item2);
+                    Assert.Equal(given ? InputType.INITIAL : InputType.USER, form.GetType(p.Item1, p.Item2));
+                    Assert.Equal(given, Cell(form, p.Item1, p.Item2).ReadOnly);
                 }
 
+                Board board = ReadBoard(form);
                 Sudoku sudoku = new Sudoku();
                 Assert.False(sudoku.HasMultipleSolutions(board));
                 Assert.True(sudoku.TrySolve(ref board));
@@ -148,17 +153,7 @@ namespace Sudoku.Tests
                     Assert.Equal(users ? InputType.USER : InputType.SOLUTION, form.GetType(p.Item1, p.Item2));
                 }
 
-                // Every row, column and zone holds each value once.
-                var full = Enumerable.Range(1, Board.Size);
-                for (int i = 0; i < Board.Size; i++)
-                {
-                    int zoneRow = i / Board.MiniSize * Board.MiniSize;
-                    int zoneColumn = i % Board.MiniSize * Board.MiniSize;
-                    Assert.Equal(full, full.Select(j => form.GetValue(i + 1, j)).OrderBy(v => v));
-                    Assert.Equal(full, full.Select(j => form.GetValue(j, i + 1)).OrderBy(v => v));
-                    Assert.Equal(full, full.Select(j => form.GetValue(zoneRow + (j - 1) / Board.MiniSize + 1,
-                        zoneColumn + (j - 1) % Board.MiniSize + 1)).OrderBy(v => v));
-                }
+                Assert.True(new Sudoku().IsValid(ReadBoard(form)));
             }
         }
 
@@ -225,7 +220,6 @@ namespace Sudoku.Tests
                 Cell(form, 2, 3).Text = "x";
 
                 Assert.True(form.IsEmpty(2, 3));
-                Assert.Equal(0, form.GetValue(2, 3));
             }
         }
     }

@@ -34,6 +34,7 @@ namespace Sudoku.Tests
             Board board = With(1, 1, 1, 1, 2, 2, 1, 3, 3, 1, 4, 4, 1, 5, 5, 1, 6, 6, 1, 7, 7, 1, 8, 8, 2, 9, 9);
             Sudoku sudoku = new Sudoku();
             Assert.True(sudoku.IsValid(board));
+            Board before = new Board(board);
 
             Assert.False(sudoku.TrySolve(ref board));
 
@@ -41,8 +42,7 @@ namespace Sudoku.Tests
             {
                 for (int c = 1; c <= Board.Size; c++)
                 {
-                    int expected = r == 1 && c < 9 ? c : (r == 2 && c == 9 ? 9 : Square.Empty);
-                    Assert.Equal(expected, board[r, c].Value);
+                    Assert.Equal(before[r, c].Value, board[r, c].Value);
                 }
             }
         }
