@@ -382,19 +382,17 @@ namespace Sudoku
                             Data cv_Node = new Data(rv_Node, rc_Node, cvMatrix[c - 1, v - 1]);
                             Data zv_Node = new Data(cv_Node, rc_Node, zvMatrix[z - 1, v - 1]);
                         }
+                        else if (board[r, c].Value == v)
+                        {
+                            // A given meets its four constraints, which have no candidate rows, so
+                            // their columns leave the list the search must exhaust. A constraint
+                            // that no candidate can meet stays, and the search backtracks on it.
+                            rcMatrix[r - 1, c - 1].CoverColumn();
+                            rvMatrix[r - 1, v - 1].CoverColumn();
+                            cvMatrix[c - 1, v - 1].CoverColumn();
+                            zvMatrix[board[r, c].Zone - 1, v - 1].CoverColumn();
+                        }
                     }
-                }
-            }
-
-            // Constraints already met by a given have no candidate rows. Covering every empty
-            // column takes them out of the list the search must exhaust. Covering leaves a
-            // header's own Left intact, so the walk continues.
-            for (IInRow header = root.Left; header != root; header = header.Left)
-            {
-                Header column = (Header)header;
-                if (column.S == 0)
-                {
-                    column.CoverColumn();
                 }
             }
 

@@ -241,13 +241,28 @@ namespace Sudoku
         }
 
         /// <summary>
-        /// Blank or non-numeric text reads as 0, the empty value.
+        /// Blank or non-numeric text reads as 0, the empty value. The text is read in the form
+        /// that SetValue writes for the board's MiniSize.
         /// </summary>
         public int GetValue(int row, int column)
         {
             TextBox textBox = GetTextBox(row, column);
             int val;
-            bool isInt = Int32.TryParse(textBox.Text, out val);
+            bool isInt;
+            if (Board.MiniSize == 4)
+            {
+                isInt = Int32.TryParse(textBox.Text, System.Globalization.NumberStyles.AllowHexSpecifier, null, out val);
+                val++;
+            }
+            else if (Board.MiniSize == 5)
+            {
+                val = textBox.Text.Length == 1 ? textBox.Text[0] - 'A' + 1 : 0;
+                isInt = val >= 1 && val <= Board.Size;
+            }
+            else
+            {
+                isInt = Int32.TryParse(textBox.Text, out val);
+            }
             return (!isInt) ? 0 : val;
         }
 

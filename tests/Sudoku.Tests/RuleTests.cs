@@ -45,6 +45,20 @@ namespace Sudoku.Tests
                     Assert.Equal(before[r, c].Value, board[r, c].Value);
                 }
             }
+
+            // A grid full but for two cells, (1, 4) and (6, 5), that no value fits.
+            string[] rows = { "589042716", "462571893", "137869542", "823917654", "946358271",
+                              "715206389", "394725168", "678193425", "251684937" };
+            Board blocked = new Board();
+            for (int r = 1; r <= Board.Size; r++)
+            {
+                for (int c = 1; c <= Board.Size; c++)
+                {
+                    blocked[r, c].Value = rows[r - 1][c - 1] - '0';
+                }
+            }
+            Assert.True(sudoku.IsValid(blocked));
+            Assert.False(sudoku.TrySolve(ref blocked));
         }
 
         [Fact]
