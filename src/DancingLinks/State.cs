@@ -43,11 +43,11 @@ namespace Sudoku.DancingLinks
                 Data current = node.Left;
                 while (current != node)
                 {
-                    Header data = current.Header;
-                    int v1 = data.V1;
-                    int v2 = data.V2;
+                    Header header = current.Header;
+                    int v1 = header.V1;
+                    int v2 = header.V2;
 
-                    switch (data.Type)
+                    switch (header.Type)
                     {
                         case HeaderType.RC:
                             row = v1;
