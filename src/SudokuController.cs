@@ -18,16 +18,15 @@ namespace Sudoku
         {
             // Clearing first leaves cells outside the new puzzle empty and editable.
             Reset();
-            // this.sudoku is the generator, while the local sudoku is the generated board.
-            Board sudoku = this.sudoku.CreateSudoku();
+            Board board = sudoku.CreateSudoku();
 
             for (int r = 1; r <= Board.Size; r++)
             {
                 for (int c = 1; c <= Board.Size; c++)
                 {
-                    if (!sudoku[r, c].IsEmpty())
+                    if (!board[r, c].IsEmpty())
                     {
-                        int val = sudoku[r, c].Value;
+                        int val = board[r, c].Value;
                         view.SetValue(r, c, val);
                         view.SetType(r, c, InputType.INITIAL);
                     }
