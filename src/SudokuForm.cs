@@ -263,7 +263,7 @@ namespace Sudoku
             {
                 isInt = Int32.TryParse(textBox.Text, out val);
             }
-            return (!isInt) ? 0 : val;
+            return (!isInt) ? Square.Empty : val;
         }
 
         public void SetValue(int row, int column, int val)
@@ -293,7 +293,7 @@ namespace Sudoku
 
         public bool IsEmpty(int row, int column)
         {
-            return GetValue(row, column) == 0;
+            return GetValue(row, column) == Square.Empty;
         }
 
         public InputType GetType(int row, int column)
